@@ -11,6 +11,7 @@ namespace StartApp {
         const string _exeName = "VelraLixWin.exe";
         static string msg, title,url;
         static Process p;
+        static System.Threading.ManualResetEvent exitedHandled = new System.Threading.ManualResetEvent(false);
         static void Main(string[] args) {
 
             string path = Path.Combine(Environment.CurrentDirectory, _exeName);
@@ -43,12 +44,13 @@ namespace StartApp {
                     p.StartInfo.FileName = path;
                     p.EnableRaisingEvents = true;
                     // Exited is raised on a thread-pool thread, so P_Exited runs apart from Main
-                    // and uses the static fields set above.
+                    // and uses the static fields set above; Main waits for it to end.
                     p.Exited += P_Exited;
                     p.Start();
                     // Waits at most six seconds; if the child is still running, Main returns and
-                    // the launcher ends without reacting to a later exit code.
-                    p.WaitForExit(6 * 1000);
+                    // the launcher ends without reacting to a later exit code. If it has ended,
+                    // Main waits until P_Exited has run to its end.
+                    if (p.WaitForExit(6 * 1000)) exitedHandled.WaitOne();
                 }
                 catch (Exception e1) {
                     // The appended "2" tells a start failure apart from a bad exit code in the
@@ -75,6 +77,7 @@ namespace StartApp {
                  MessageBoxOptions.DefaultDesktopOnly);
                 Process.Start(url);
             }
+            exitedHandled.Set();
         }
     }
 }
