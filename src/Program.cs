@@ -52,7 +52,7 @@ namespace StartApp {
                     // Main waits until P_Exited has run to its end.
                     if (p.WaitForExit(6 * 1000)) exitedHandled.WaitOne();
                 }
-                catch (Exception e1) {
+                catch (Exception) {
                     // The appended "2" tells a start failure apart from a bad exit code in the
                     // dialog title.
                     title += "2";
